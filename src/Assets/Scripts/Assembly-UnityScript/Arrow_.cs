@@ -1,0 +1,10 @@
+using System;
+
+[System.Serializable]
+public enum Arrow_
+{
+    next_player,
+    back_player,
+    next_oplayer,
+    back_oplayer,
+}

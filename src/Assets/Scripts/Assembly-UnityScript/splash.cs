@@ -1,0 +1,19 @@
+using Boo.Lang;
+using UnityEngine;
+
+[System.Serializable]
+public class splash : MonoBehaviour
+{
+    public splash()
+    {
+    }
+
+    public virtual void Start()
+    {
+        Application.LoadLevel("mainmenu");
+    }
+
+    public virtual void Update()
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Boo.Lang;
+using UnityEngine;
+
+[System.Serializable]
+public class tounament_set : MonoBehaviour
+{
+    public tounament_set()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+}
