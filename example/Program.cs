@@ -23,8 +23,9 @@ while (!Application.hasQuit && (line = Console.ReadLine()) != null)
             break;
         case "touch" when button != null:
             Rect rect = button.GetComponent<GUITexture>().pixelInset;
-            Level.Touch(TouchPhase.Began, new(rect.x + 1, rect.y + 1));
-            Level.Touch(TouchPhase.Ended, new(rect.x + 1, rect.y + 1));
+            Vector2 at = new(rect.x + 1, rect.y + 1);
+            Level.Touch(TouchPhase.Began, at);
+            Level.Touch(TouchPhase.Ended, at);
             break;
         case "escape":
             Input.keysDown.Add(KeyCode.Escape);
