@@ -82,13 +82,12 @@ public class pause : MonoBehaviour
 
     public virtual IEnumerator ActionUp()
     {
-        statuss current = btn;
-        if (current == statuss.Resume)
+        if (btn == statuss.Resume)
         {
             Time.timeScale = 1f;
             window_owned.active = false;
         }
-        else if (current == statuss.Pause)
+        else if (btn == statuss.Pause)
         {
             if (PlayerPrefs.GetInt("is_game_over") == 0)
             {
@@ -97,7 +96,7 @@ public class pause : MonoBehaviour
                 window_owned.active = true;
             }
         }
-        else if (current == statuss.Mainmenu)
+        else if (btn == statuss.Mainmenu)
         {
             airpushObj.SendMessage("hideBannerView");
             airpushObj.SendMessage("showWall");
@@ -106,14 +105,14 @@ public class pause : MonoBehaviour
             PlayerPrefs.SetInt("is_match_start", 1);
             Application.LoadLevel("mainmenu");
         }
-        else if (current == statuss.Next)
+        else if (btn == statuss.Next)
         {
             Time.timeScale = 1f;
             yield return new WaitForSeconds(1f);
             PlayerPrefs.SetInt("is_match_start", 1);
             Application.LoadLevel("tounament_2");
         }
-        else if (current == statuss.Next_half)
+        else if (btn == statuss.Next_half)
         {
             Time.timeScale = 1f;
             yield return new WaitForSeconds(1f);
@@ -122,7 +121,7 @@ public class pause : MonoBehaviour
             PlayerPrefs.SetString("isHalfTime", "True");
             if (PlayerPrefs.GetInt("levelname", 0) == 0) Application.LoadLevel("Football_Match 2"); else Application.LoadLevel("Football_Match 2");
         }
-        else if (current == statuss.Replay)
+        else if (btn == statuss.Replay)
         {
             Time.timeScale = 1f;
             yield return new WaitForSeconds(1f);

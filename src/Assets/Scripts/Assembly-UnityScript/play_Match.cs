@@ -109,14 +109,13 @@ public class play_Match : MonoBehaviour
 
     public virtual IEnumerator ActionUp()
     {
-        Statuss current = btn;
-        if (current == Statuss.Play_quick_match)
+        if (btn == Statuss.Play_quick_match)
         {
             Loaing_window.active = true;
             Application.LoadLevel("Football_Match 2");
             PlayerPrefs.SetInt("is_match_start", 1);
         }
-        else if (current == Statuss.Play_Status)
+        else if (btn == Statuss.Play_Status)
         {
             if (player != null) player.active = false;
             Loaing_window.active = true;
@@ -124,7 +123,7 @@ public class play_Match : MonoBehaviour
             set_tounament();
             Application.LoadLevel("tounament_2");
         }
-        else if (current == Statuss.Play_Tmatch)
+        else if (btn == Statuss.Play_Tmatch)
         {
             Loaing_window.active = true;
             PlayerPrefs.SetString("isHalfTime", "False");
@@ -132,20 +131,20 @@ public class play_Match : MonoBehaviour
             PlayerPrefs.SetInt("is_match_start", 1);
             Application.LoadLevel("select stadium");
         }
-        else if (current == Statuss.Play_Qmatch)
+        else if (btn == Statuss.Play_Qmatch)
         {
             Loaing_window.active = true;
             PlayerPrefs.SetInt("is_tournament", 0);
             PlayerPrefs.SetInt("is_match_start", 1);
             Application.LoadLevel("Football_Match 2");
         }
-        else if (current == Statuss.Back)
+        else if (btn == Statuss.Back)
         {
             yield return new WaitForSeconds(1f);
             Loaing_window.active = true;
             Application.LoadLevel("mainmenu");
         }
-        else if (current == Statuss.New_tounament)
+        else if (btn == Statuss.New_tounament)
         {
             yield return new WaitForSeconds(1f);
             PlayerPrefs.SetInt("is_tounament_team_set", 0);
