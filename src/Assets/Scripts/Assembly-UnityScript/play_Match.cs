@@ -63,25 +63,18 @@ public class play_Match : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
+            for (int i = 0; i < Input.touchCount; ++i)
             {
-                int i = 0;
+                Touch touch = Input.GetTouch(i);
+                if (touch.phase == TouchPhase.Began && GetComponent<GUITexture>().HitTest(touch.position))
                 {
-                    int count = Input.touchCount;
-                    while (i < count)
-                    {
-                        Touch touch = Input.GetTouch(i);
-                        if (touch.phase == TouchPhase.Began && GetComponent<GUITexture>().HitTest(touch.position))
-                        {
-                            GetComponent<GUITexture>().texture = selectr_texture;
-                            play_btn_sound();
-                        }
-                        if (touch.phase == TouchPhase.Ended)
-                        {
-                            if (GetComponent<GUITexture>().HitTest(touch.position)) StartCoroutine(ActionUp());
-                            GetComponent<GUITexture>().texture = normal_texture;
-                        }
-                        ++i;
-                    }
+                    GetComponent<GUITexture>().texture = selectr_texture;
+                    play_btn_sound();
+                }
+                if (touch.phase == TouchPhase.Ended)
+                {
+                    if (GetComponent<GUITexture>().HitTest(touch.position)) StartCoroutine(ActionUp());
+                    GetComponent<GUITexture>().texture = normal_texture;
                 }
             }
         }
