@@ -25,10 +25,6 @@ public class play_Match : MonoBehaviour
         btn = Statuss.Play_quick_match;
     }
 
-    static play_Match()
-    {
-    }
-
     public virtual void Start()
     {
         flag_player_no = PlayerPrefs.GetInt("flag_player_no");

@@ -4,10 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class splash : MonoBehaviour
 {
-    public splash()
-    {
-    }
-
     public virtual void Start()
     {
         Application.LoadLevel("mainmenu");

@@ -4,10 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class tounament_set : MonoBehaviour
 {
-    public tounament_set()
-    {
-    }
-
     public virtual void Start()
     {
     }
