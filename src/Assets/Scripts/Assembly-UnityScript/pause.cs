@@ -86,7 +86,6 @@ public class pause : MonoBehaviour
             {
                 window_owned.active = true;
                 Time.timeScale = 0f;
-                window_owned.active = true;
             }
         }
         else if (btn == statuss.Mainmenu)
